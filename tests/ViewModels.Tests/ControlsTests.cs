@@ -37,6 +37,22 @@ public class ControlsTests
     }
 
     [Fact]
+    public void AddChartPoint_KeepsNewestTwenty_AndTellsShowChart()
+    {
+        var vm = new MachineCardViewModel();
+        bool? lastShowChart = null;
+        vm.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(vm.ShowChart)) lastShowChart = vm.ShowChart; };
+        vm.AddChartPoint(181);
+        Assert.True(lastShowChart);
+
+        for (var i = 2; i <= 21; i++) vm.AddChartPoint(i);
+        Assert.Equal(Enumerable.Range(2, 20).Select(i => (double)i), vm.ChartData);
+
+        vm.IsChartVisible = false;
+        Assert.False(lastShowChart);
+    }
+
+    [Fact]
     public void CreateSample_StartsWithFullFlatWindow()
     {
         var vm = MachineCardViewModel.CreateSample();

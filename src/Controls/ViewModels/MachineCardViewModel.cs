@@ -54,8 +54,9 @@ public partial class MachineCardViewModel : ObservableObject
             ChartData.RemoveAt(0);
         }
         // Raised by hand because Add and RemoveAt change the collection in place without going
-        // through the generated setter.
+        // through the generated setter, which also raises ShowChart.
         OnPropertyChanged(nameof(ChartData)); 
+        OnPropertyChanged(nameof(ShowChart));
     }
 
     public static MachineCardViewModel CreateSample()
