@@ -125,8 +125,9 @@ public abstract class BaseSettingsViewModel : ObservableObject
         }
 
         var propertyName = e.PropertyName;
-        // A null or empty name (all properties changed) never marks dirty.
-        if (string.IsNullOrWhiteSpace(propertyName))
+        // A null or empty name (all properties changed) never marks dirty, nor does the dirty
+        // flag's own change.
+        if (string.IsNullOrWhiteSpace(propertyName) || propertyName == nameof(HasUnsavedChanges))
         {
             return;
         }
