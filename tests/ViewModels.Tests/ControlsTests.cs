@@ -9,7 +9,7 @@ namespace ViewModels.Tests;
 
 public class ControlsTests
 {
-    private static List<string?> Listen(INotifyPropertyChanged vm)
+    internal static List<string?> Listen(INotifyPropertyChanged vm)
     {
         var heard = new List<string?>();
         vm.PropertyChanged += (_, e) => heard.Add(e.PropertyName);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using SolleRa.WpfModule.Controls.ViewModels;
 using Xunit;
 
@@ -64,8 +63,7 @@ public class SettingsTests
         });
         Assert.False(vm.HasUnsavedChanges);
 
-        var heard = new List<string?>();
-        vm.PropertyChanged += (_, e) => heard.Add(e.PropertyName);
+        var heard = ControlsTests.Listen(vm);
         vm.Unnotified(() => vm.B = 1);
         Assert.Equal(new[] { "B" }, heard);
         Assert.False(vm.HasUnsavedChanges);
